@@ -77,9 +77,9 @@ namespace Wave.ArchiveSupport
                 // The next element must be named CVMigrationPackage, otherwise an XmlException
                 // lands in the catch and false is returned.
                 string    strBase64      = oXmlTextReader.ReadElementString ("CVMigrationPackage");
-                byte [] binBytes_base64 = Convert.FromBase64String (strBase64);
+                byte [] binBytes = Convert.FromBase64String (strBase64);
                 // An existing file at this path is overwritten.
-                File.WriteAllBytes (strFileLocation, binBytes_base64);
+                File.WriteAllBytes (strFileLocation, binBytes);
 
                 // This is reached only after the file is fully written.
                 fRes = true;
